@@ -79,7 +79,7 @@ namespace LanraRel.net
         public double _percent;
         public double Percent
         {
-            get;
+            get { return _percent; }
         }
 
         /// <summary>
@@ -99,6 +99,29 @@ namespace LanraRel.net
             set { _dwnTp = value; }
         }
 
+        public VelvaZo()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Fetches Url to LocalName, packet by packet when PacketSize is above 0 and in one call
+        /// otherwise, and raises DownloadCompleted with the result before it returns.
+        /// </summary>
+        public void Download()
+        {
+            HttpDownloader helper = new HttpDownloader();
+            helper.Url = _url;
+            helper.LocalName = _localName;
+            helper.PacketSize = _packetSize;
+            helper.DownLoadParent = this;
+            DownloadCompleteEventArgs result = _packetSize > 0 ? helper.Download() : helper.Download2();
+            if (DownloadCompleted != null)
+            {
+                DownloadCompleted(this, result);
+            }
+        }
+
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
@@ -116,6 +139,12 @@ namespace LanraRel.net
         public DownloadCompleteEventArgs(bool isSuccessful)
         {
             _isSuccessful = isSuccessful;
+        }
+
+        public DownloadCompleteEventArgs(bool isSuccessful, bool isAborted)
+        {
+            _isSuccessful = isSuccessful;
+            _isAborted = isAborted;
         }
 
         /// <summary>

@@ -94,6 +94,86 @@ namespace LanraRel.net
         /// </summary>
         DownloadCompleteEventArgs _result;
 
+        public frmDownload()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.timer = new System.Windows.Forms.Timer(this.components);
+            this.panel = new System.Windows.Forms.Panel();
+            this.statusList = new StatusList();
+            this.timer.Interval = 100;
+            this.timer.Tick += new System.EventHandler(this.timer_Tick);
+            this.panel.Controls.Add(this.statusList);
+            this.panel.Dock = DockStyle.Fill;
+            this.statusList.Dock = DockStyle.Fill;
+            this.ClientSize = new System.Drawing.Size(460, 160);
+            this.Controls.Add(this.panel);
+            this.Text = "Download";
+            this.Load += new System.EventHandler(this.frmDownload_Load);
+            this.FormClosed += new FormClosedEventHandler(this.frmDownload_FormClosed);
+            this.Paint += new PaintEventHandler(this.frmDownload_Paint);
+        }
+
+        private void frmDownload_Load(object sender, System.EventArgs e)
+        {
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Refreshes the current row; once its file has ended, starts the next one or, when all
+        /// are done or one failed, records the result and closes.
+        /// </summary>
+        private void timer_Tick(object sender, System.EventArgs e)
+        {
+            if (_curr != null)
+            {
+                _curr.SetProgress(_downSizeed + " / " + _totalSize, _percent);
+            }
+            if (_isRunning)
+            {
+                return;
+            }
+            if ((_result == null || _result.IsSuccessful) && _index < _urlList.Count)
+            {
+                _fileName = (string)_urlList.GetKey(_index);
+                _curr = statusList.Add(_fileName);
+                _downSizeed = _totalSize = "0";
+                _percent = 0;
+                VelvaZo velvaZo = new VelvaZo();
+                velvaZo.Url = (string)_urlList.GetByIndex(_index);
+                velvaZo.LocalName = System.IO.Path.Combine(_localName, _fileName);
+                velvaZo.FileName = _fileName;
+                velvaZo.PacketSize = 8192;
+                velvaZo.DisplayForm = this;
+                velvaZo.DownloadCompleted += velvaZo_DownloadCompleted;
+                _index++;
+                _isRunning = true;
+                new Thread(velvaZo.Download).Start();
+                return;
+            }
+            _isSuccessful = _result != null && _result.IsSuccessful;
+            this.DialogResult = _isSuccessful ? DialogResult.OK : DialogResult.Cancel;
+            this.Close();
+        }
+
+        /// <summary>
+        /// Once the window is closed, no further file starts.
+        /// </summary>
+        private void frmDownload_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            timer.Stop();
+        }
+
+        private void velvaZo_DownloadCompleted(object sender, DownloadCompleteEventArgs e)
+        {
+            _result = e;
+            _isRunning = false;
+        }
+
         private void frmDownload_Paint(object sender, PaintEventArgs e)
         {
         }
