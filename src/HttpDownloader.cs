@@ -15,21 +15,21 @@ namespace LanraRel.net
         private string _url;
 
         /// <summary>
-        /// Back-reference to the owning VelvaZo component, despite the field name.
+        /// Back-reference to the owning VelvaZo component.
         /// </summary>
         public VelvaZo DownLoadParent
         {
-            get { return _frmDown; }
-            set { _frmDown = value; }
+            get { return _downLoadParent; }
+            set { _downLoadParent = value; }
         }
-        private VelvaZo _frmDown;
+        private VelvaZo _downLoadParent;
 
         public string LocalName
         {
-            get { return _lFile; }
-            set { _lFile = value; }
+            get { return _localName; }
+            set { _localName = value; }
         }
-        private string _lFile;
+        private string _localName;
 
         public int PacketSize
         {

@@ -92,11 +92,11 @@ namespace LanraRel.net
             set { _packetSize = value; }
         }
 
-        private LineType _dwnTp;
+        private LineType _downloadType;
         public LineType DownloadType
         {
-            get { return _dwnTp; }
-            set { _dwnTp = value; }
+            get { return _downloadType; }
+            set { _downloadType = value; }
         }
 
         public VelvaZo()

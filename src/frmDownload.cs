@@ -58,11 +58,11 @@ namespace LanraRel.net
             set { _totalSize = value; }
         }
 
-        private string _downSizeed;
+        private string _downloadSized;
         public string DownloadSized
         {
-            get { return _downSizeed; }
-            set { _downSizeed = value; }
+            get { return _downloadSized; }
+            set { _downloadSized = value; }
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace LanraRel.net
         {
             if (_curr != null)
             {
-                _curr.SetProgress(_downSizeed + " / " + _totalSize, _percent);
+                _curr.SetProgress(_downloadSized + " / " + _totalSize, _percent);
             }
             if (_isRunning)
             {
@@ -141,7 +141,7 @@ namespace LanraRel.net
             {
                 _fileName = (string)_urlList.GetKey(_index);
                 _curr = statusList.Add(_fileName);
-                _downSizeed = _totalSize = "0";
+                _downloadSized = _totalSize = "0";
                 _percent = 0;
                 VelvaZo velvaZo = new VelvaZo();
                 velvaZo.Url = (string)_urlList.GetByIndex(_index);
