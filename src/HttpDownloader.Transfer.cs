@@ -54,7 +54,7 @@ namespace LanraRel.net
         /// <summary>
         /// Fetches the whole file to LocalName in one call, without packets.
         /// </summary>
-        public override DownloadCompleteEventArgs Download2()
+        public override DownloadCompleteEventArgs DownloadAtOnce()
         {
             try
             {

@@ -42,7 +42,7 @@ namespace LanraRel.net
         /// Both variants return the completion result instead of raising an event themselves.
         /// </summary>
         public abstract DownloadCompleteEventArgs Download();
-        public abstract DownloadCompleteEventArgs Download2();
+        public abstract DownloadCompleteEventArgs DownloadAtOnce();
     }
 
     //http下载方法集合

@@ -115,7 +115,7 @@ namespace LanraRel.net
             helper.LocalName = _localName;
             helper.PacketSize = _packetSize;
             helper.DownLoadParent = this;
-            DownloadCompleteEventArgs result = _packetSize > 0 ? helper.Download() : helper.Download2();
+            DownloadCompleteEventArgs result = _packetSize > 0 ? helper.Download() : helper.DownloadAtOnce();
             if (DownloadCompleted != null)
             {
                 DownloadCompleted(this, result);
